@@ -1,0 +1,51 @@
+using System.Threading;
+using System;
+
+namespace DM2S.IO.SettingsMemPosIO {
+    public class DmWriter : DmRwBase {
+        private DmCmd dm;
+
+        private DeviceChList model;
+
+        //--コンストラクタ-----
+        public DmWriter(DeviceChList model) {
+            this.model = model;
+            this.dm = DmCmd;
+        }
+
+        //--書き込む------------------------------
+        public String Write() {
+            String msg = "";
+            msg = Connect();
+            if (msg != "") return msg;
+            msg = CheckActMode();
+            if(msg != "") {
+                if(dm.RetCode == DmRetCode.Success) {
+                    msg += "データ取得位置の編集は「設定モード」のときのみ可能です。";
+                }
+            }
+            else {
+                msg = WriteMemPos();
+            }
+            dm.Disconnect();
+            return msg;
+        }
+
+        //--加速度センサのPitch, Rollのデータ取得位置-----
+        private String WriteMemPos() {
+            int ch = 0;
+            foreach(DeviceCh devCh in model) {
+                OnStatusInfo(this, "ch" + ch);
+                if(devCh.ChType == ChType.Rs485) {
+                    dm.Data.SetMemPos(ch, "A", devCh.MemPosA);
+                    if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+                    dm.Data.SetMemPos(ch, "B", devCh.MemPosB);
+                    if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+                }
+                ch++;
+                Thread.Sleep(500);
+            }
+            return "";
+        }
+    }
+}
