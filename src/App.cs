@@ -81,7 +81,7 @@ namespace DM2S
                 return false;
             }
 
-            if (block == TmBlock.BlockA)
+            if (block == TmBlock.A)
             {
                 result = BlockA.ImportProperty(text);
             }
@@ -177,7 +177,7 @@ namespace DM2S
                 return false;
             }
             bool result;
-            if (block == TmBlock.BlockA)
+            if (block == TmBlock.A)
             {
                 result = BlockA.ImportHeader(text);
             }

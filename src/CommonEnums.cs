@@ -2,78 +2,12 @@ using System;
 
 namespace DM2S
 {
-    /// <summary>
-    /// 測定間隔[min]
-    /// </summary>
-    public enum TmInterval
-    {
-        M001 = 1,
-        M002 = 2,
-        M005 = 5,
-        M010 = 10,
-        M015 = 15,
-        M020 = 20,
-        M030 = 30,
-        H001 = 60,
-        H002 = 60 * 2,
-        H004 = 60 * 4,
-        H006 = 60 * 6,
-        H012 = 60 * 12,
-        H024 = 60 * 24,
-        H048 = 60 * 48,
-        H096 = 60 * 96,
-        H168 = 60 * 168,
-    }
-
-    // 温度モデル
-    public enum TmModel
-    {
-        SD1M,
-        SD4M,
-        SD4MLV4A,
-        SD31M,
-        SD32MW,
-        SD32MW4,
-        SD32MW6,
-    }
-
     // 温度レコーダ種類
     public enum ChType
     {
         CInA = 0,   // パルス入力ch
         CInB,       // パルス入力ch
         Rs485,      // RS485接続ch
-    }
-
-    /// <summary>
-    /// データ送信間隔[minute]
-    /// </summary>
-    public enum DataInterval
-    {
-        M005 = 5,
-        M010 = 10,
-        M015 = 15,
-        M020 = 20,
-        M030 = 30,
-        H001 = 60,
-        H002 = 60 * 2,
-        H004 = 60 * 4,
-        H006 = 60 * 6,
-        H012 = 60 * 12,
-        H024 = 60 * 24,
-    }
-
-    /// <summary>
-    /// 遠隔確認リクエスト検索段間隔[minute]
-    /// </summary>
-    public enum RemoteInterval
-    {
-        H001 = 60,
-        H002 = 60 * 2,
-        H004 = 60 * 4,
-        H006 = 60 * 6,
-        H012 = 60 * 12,
-        H024 = 60 * 24,
     }
 
     // ログ関係↓
@@ -240,12 +174,6 @@ namespace DM2S
         Discon,     // 電源OFF
     }
 
-    public enum TmMultiMode
-    {
-        Normal,
-        Multi,
-    }
-
 
     // メール種別
     public enum SettingType
@@ -268,13 +196,5 @@ namespace DM2S
 
     // 以下、Analysis
 
-    public enum RemoteType : Int32
-    {
-        Set      = 0x0000,
-        Get      = 0x0001,
-        Log      = 0x0002,
-        Interval = 0x0003,
-        MemPos   = 0x0004,
-    }
 
 }

@@ -14,21 +14,6 @@ namespace DM2S
         Ip = 1,
     }
 
-    public enum SslType
-    {
-        None = 0,
-        StartTls = 1,
-        SslTls = 2,
-    }
-
-    public enum TmStartMode
-    {
-        Teiji = 0,
-        Sokuji = 1,
-        Sitei = 2,
-        Tuzuki = 3,
-    }
-
     public enum DmRetCode
     {
         Ok = 0,

@@ -10,7 +10,7 @@ namespace DM2S
     public class SettingsMailEditVM : BindableBase
     {
         // Ref.
-        private readonly model.SettingsMail model;
+        private readonly SettingsMail model;
 
         // ステータス文字列
         private string statusText;
@@ -121,7 +121,7 @@ namespace DM2S
         {
             // 配信元アドレス設定画面として表示
             var vm1 = new EditFromAddressVM(model.Smtp);
-            var dlg1 = new view.EditFromAddressV()
+            var dlg1 = new EditFromAddressV()
             {
                 Owner = Application.Current.MainWindow,
                 DataContext = vm1
@@ -145,7 +145,7 @@ namespace DM2S
         {
             // SMTP設定編集画面として表示
             var vm1 = new EditSmtpVM(model.Smtp);
-            var dlg1 = new view.EditSmtpV()
+            var dlg1 = new EditSmtpV()
             {
                 Owner = Application.Current.MainWindow,
                 DataContext = vm1
@@ -174,7 +174,7 @@ namespace DM2S
         {
             // POP設定編集画面として表示
             var vm1 = new EditPopVM(model.Pop);
-            var dlg1 = new view.EditPopV()
+            var dlg1 = new EditPopV()
             {
                 Owner = Application.Current.MainWindow,
                 DataContext = vm1
@@ -218,7 +218,7 @@ namespace DM2S
                 return;
 
             // ファイル読み込み
-            var fileReader = new SettingsMailIO.FileReader(model, dlg1.FileName);
+            var fileReader = new IO.SettingsMailIO.FileReader(model, dlg1.FileName);
             string error = fileReader.Read();
             if (error != "")
             {
@@ -240,7 +240,7 @@ namespace DM2S
             IsRunning = true;
             StatusText = "DM-2 へアクセスしています・・・";
 
-            var dm2reader = new SettingsMailIO.DmReader(model);
+            var dm2reader = new IO.SettingsMailIO.DmReader(model);
             dm2reader.StatusInfo += DmReader_StatusInfo;
             string error = await Task.Run(() => dm2reader.Read());
             IsRunning = false;
@@ -285,7 +285,7 @@ namespace DM2S
                 return;
 
             // ファイル書き込み
-            var fileWriter = new SettingsMailIO.FileWriter(model, dlg1.FileName);
+            var fileWriter = new IO.SettingsMailIO.FileWriter(model, dlg1.FileName);
             string error = fileWriter.Write();
             if (error != "")
             {
@@ -317,7 +317,7 @@ namespace DM2S
             IsRunning = true;
             StatusText = "DM-2 へアクセスしています・・・";
 
-            var dm2writer = new SettingsMailIO.DmWriter(model);
+            var dm2writer = new IO.SettingsMailIO.DmWriter(model);
             dm2writer.StatusInfo += DmWriter_StatusInfo;
             string error = await Task.Run(() => dm2writer.Write());
             IsRunning = false;

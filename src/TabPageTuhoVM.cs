@@ -15,7 +15,7 @@ namespace DM2S
         private SettingsBasicEditVM parent;
 
         // コレクションビュー（メール宛先）
-        private readonly model.SettingsBasicTuho model;
+        private readonly SettingsBasicTuho model;
         private readonly System.ComponentModel.ICollectionView collectionView;
         private int selectedGroup;
 
@@ -133,7 +133,7 @@ namespace DM2S
 
             // 選択されたメール宛先編集画面として表示
             var vm1 = new EditMailRecipientVM(selectedMailRecipient, SettingType.Tuho);
-            var dlg1 = new view.EditMailRecipientV()
+            var dlg1 = new EditMailRecipientV()
             {
                 Owner = Application.Current.MainWindow,
                 DataContext = vm1
@@ -228,7 +228,7 @@ namespace DM2S
 
             // 選択されたメール内容編集画面として表示
             var vm1 = new EditMailContentVM(selectedMailContent);
-            var dlg1 = new view.EditMailContentV()
+            var dlg1 = new EditMailContentV()
             {
                 Owner = Application.Current.MainWindow,
                 DataContext = vm1
@@ -256,7 +256,7 @@ namespace DM2S
         {
             // 通報設定詳細設定画面として表示
             var vm1 = new EditTuhoOtherVM(model.CInTime, model.CInSpan);
-            var dlg1 = new view.EditTuhoOtherV()
+            var dlg1 = new EditTuhoOtherV()
             {
                 Owner = Application.Current.MainWindow,
                 DataContext = vm1

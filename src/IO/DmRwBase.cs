@@ -44,7 +44,7 @@ namespace DM2S.IO
         {
             var portName = Sys.AppSettingsOption.PortName;
             dm.Connect(portName);
-            if (dm.RetCode != DmRetCode.ResOk)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
@@ -61,7 +61,7 @@ namespace DM2S.IO
         protected string CheckActMode()
         {
             var actMode = dm.Sys.GetIsActMode();
-            if (dm.RetCode != DmRetCode.ResOk)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }

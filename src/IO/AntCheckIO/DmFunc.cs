@@ -61,7 +61,7 @@ namespace DM2S.IO.AntCheckIO
             {
                 // The note is appended only when the mode query itself succeeded, meaning the
                 // device is in operating mode; a failed query keeps just its error text.
-                if (dm.RetCode == DmRetCode.ResOk)
+                if (dm.RetCode == DmRetCode.Ok)
                 {
                     message += "SIMカード情報の取得は「設定モード」のときのみ可能です。";
                 }
@@ -69,7 +69,7 @@ namespace DM2S.IO.AntCheckIO
             else
             {
                 dm.Um.StartAntCheck();
-                if (dm.RetCode != DmRetCode.ResOk)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     message = dm.RetCode.GetMsg();
                 }
@@ -94,7 +94,7 @@ namespace DM2S.IO.AntCheckIO
             // Stopping skips the mode check, so the command is sent whatever mode the device is
             // in.
             dm.Um.StopAntCheck();
-            if (dm.RetCode != DmRetCode.ResOk)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 message = dm.RetCode.GetMsg();
             }

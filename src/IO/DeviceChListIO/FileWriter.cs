@@ -1,4 +1,3 @@
-using DM2S.Model;
 using System;
 using System.IO;
 using System.Text;

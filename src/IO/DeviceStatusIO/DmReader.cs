@@ -1,4 +1,3 @@
-using DM2S.Model;
 using System;
 
 namespace DM2S.IO.DeviceStatusIO

@@ -1,5 +1,4 @@
 using System;
-using DM2S.Model;
 
 namespace DM2S.IO.LogIO
 {

@@ -44,7 +44,7 @@ namespace DM2S.IO.MenteIO
             dm.Log.Clear();
             // Disconnect runs whether or not the command succeeded, so the port is released before
             // the message is returned.
-            if(dm.RetCode != DmRetCode.ResOk)
+            if(dm.RetCode != DmRetCode.Ok)
             {
                 message = dm.RetCode.GetMsg();
             }
@@ -71,7 +71,7 @@ namespace DM2S.IO.MenteIO
             model.SerialNum = dm.Sys.GetSerialNum();
             // SerialNum is assigned before the return code is checked, so after a failed read the
             // model holds whatever GetSerialNum returned.
-            if (dm.RetCode != DmRetCode.ResOk)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 message = dm.RetCode.GetMsg();
             }
@@ -96,7 +96,7 @@ namespace DM2S.IO.MenteIO
 
             //製造番号を書込み
             dm.Sys.SetSerialNum(model.SerialNum);
-            if (dm.RetCode != DmRetCode.ResOk)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 message = dm.RetCode.GetMsg();
             }
@@ -121,7 +121,7 @@ namespace DM2S.IO.MenteIO
 
             //電池電圧の再測定
             dm.Sys.CalibrateBattValue();
-            if (dm.RetCode != DmRetCode.ResOk)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 message = dm.RetCode.GetMsg();
             }
@@ -147,7 +147,7 @@ namespace DM2S.IO.MenteIO
             // This command is sent without any confirmation or mode check; callers that need one
             // must ask before calling.
             dm.Sys.InitEeprom();
-            if (dm.RetCode != DmRetCode.ResOk)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 message = dm.RetCode.GetMsg();
             }

@@ -288,10 +288,8 @@ namespace DM2S.IO.SettingItemListIO
 
 			StringBuilder sb = new StringBuilder();
 
-			DataIntervalConverter converter = new DataIntervalConverter();
-
 			title = "送信インターバル";
-			summary = converter.Convert(src.Interval);
+			summary = src.Interval.GetText();
 			command = string.Format("Data.SetInterval={0}", (int)src.Interval);
 
 			sb.AppendLine(FormatTitle(SettingType.Data, title));
@@ -369,10 +367,8 @@ namespace DM2S.IO.SettingItemListIO
 
 			StringBuilder sb = new StringBuilder();
 
-			RemoteIntervalConverter converter = new RemoteIntervalConverter();
-
 			title = "受信インターバル";
-			summary = converter.Convert(src.Interval);
+			summary = src.Interval.GetText();
 			command = string.Format("Rmt.SetInterval={0}", (int)src.Interval);
 
 			sb.AppendLine(FormatTitle(SettingType.Remote, title));

@@ -68,35 +68,35 @@ namespace DM2S.IO.SettingsApIO
 
             // APN
             model.ApName = dm.Ap.GetApName();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // PDPタイプ
             model.PDPType = dm.Ap.GetPDPType();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // 認証方式
             model.AuthType = dm.Ap.GetAuthType();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // ユーザ名
             model.User = dm.Ap.GetUser();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // パスワード
             model.Pass = dm.Ap.GetPass();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }

@@ -51,7 +51,7 @@ namespace DM2S.IO.SettingsApIO
             if (msg != "")
             {
                 // msg が空でない場合，続行不可能
-                if (dm.RetCode == DmRetCode.Success)
+                if (dm.RetCode == DmRetCode.Ok)
                 {
                     // 通信が成功している場合，「設定モード」でないので，設定内容を書き込めない．
                     msg += "設定の書き込みは「設定モード」のときのみ可能です。";
@@ -67,7 +67,7 @@ namespace DM2S.IO.SettingsApIO
             if (msg == "")
             {
                 dm.Um.Init();
-                if (dm.RetCode != DmRetCode.Success)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     msg = dm.RetCode.GetMsg();
                 }
@@ -89,35 +89,35 @@ namespace DM2S.IO.SettingsApIO
 
             // APN
             dm.Ap.SetApName(model.ApName);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // PDPタイプ
             dm.Ap.SetPDPType(model.PDPType);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // 認証方式
             dm.Ap.SetAuthType(model.AuthType);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // ユーザ名
             dm.Ap.SetUser(model.User);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // パスワード
             dm.Ap.SetPass(model.Pass);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }

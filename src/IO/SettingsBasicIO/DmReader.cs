@@ -94,7 +94,7 @@ namespace DM2S.IO.SettingsBasicIO
             for (int i = 0; i < obj.MailRecipientList.Count; i++)
             {
                 MailRecipient rcpt = dm.Teiki.GetRcpt(i);
-                if (dm.RetCode != DmRetCode.Success)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     return dm.RetCode.GetMsg();
                 }
@@ -105,14 +105,14 @@ namespace DM2S.IO.SettingsBasicIO
 
             // 件名
             string subject = dm.Teiki.GetSubject();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // 本文
             string body = dm.Teiki.GetBody();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
@@ -120,7 +120,7 @@ namespace DM2S.IO.SettingsBasicIO
 
             // 送信時
             obj.TeikiHour = dm.Teiki.GetTeikiHour();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
@@ -142,7 +142,7 @@ namespace DM2S.IO.SettingsBasicIO
             for (int i = 0; i < obj.MailRecipientList.Count; i++)
             {
                 MailRecipient rcpt = dm.Tuho.GetRcpt(i);
-                if (dm.RetCode != DmRetCode.Success)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     return dm.RetCode.GetMsg();
                 }
@@ -155,13 +155,13 @@ namespace DM2S.IO.SettingsBasicIO
             for (int i = 0; i < obj.MailContentList.Count; i++)
             {
                 string subject = dm.Tuho.GetSubject(i);
-                if (dm.RetCode != DmRetCode.Success)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     return dm.RetCode.GetMsg();
                 }
 
                 string body = dm.Tuho.GetBody(i);
-                if (dm.RetCode != DmRetCode.Success)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     return dm.RetCode.GetMsg();
                 }
@@ -171,14 +171,14 @@ namespace DM2S.IO.SettingsBasicIO
 
             // CIN転送時刻
             obj.CInTimeValue = dm.Tuho.GetCInTime();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // CIN転送間隔
             obj.CInSpan = dm.Tuho.GetCInSpan();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
@@ -200,7 +200,7 @@ namespace DM2S.IO.SettingsBasicIO
             for (int i = 0; i < obj.MailRecipientList.Count; i++)
             {
                 MailRecipient rcpt = dm.Data.GetRcpt(i);
-                if (dm.RetCode != DmRetCode.Success)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     return dm.RetCode.GetMsg();
                 }
@@ -211,21 +211,21 @@ namespace DM2S.IO.SettingsBasicIO
 
             // 送信間隔
             obj.Interval = dm.Data.GetInterval();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // 送信時刻
             obj.BaseHour = dm.Data.GetBaseHour();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // ログデータの送信の有無
             obj.IsUseLog = dm.Data.GetIsUseLog();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
@@ -234,7 +234,7 @@ namespace DM2S.IO.SettingsBasicIO
             for (int i = 0; i < obj.MemMaxList.Count; i++)
             {
                 int value = dm.Data.GetMemMax(i);
-                if (dm.RetCode != DmRetCode.Success)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     return dm.RetCode.GetMsg();
                 }
@@ -257,21 +257,21 @@ namespace DM2S.IO.SettingsBasicIO
 
             // 送信間隔
             obj.Interval = dm.Remote.GetInterval();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // 送信時刻
             obj.BaseHour = dm.Remote.GetBaseHour();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // デバイス名
             obj.DeviceName = dm.Remote.GetDeviceName();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
@@ -291,28 +291,28 @@ namespace DM2S.IO.SettingsBasicIO
 
             // リトライ回数
             obj.RetryMax = dm.Sys.GetRetryMax();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // 積算電池下限値
             obj.BattLimitValue = dm.Sys.GetBattLimit();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // 途絶検知ディレイ時間
             obj.DelayTimeValue = dm.Sys.GetDelayTime();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // タイムオフセット設定
             obj.OffsetTime = dm.Sys.GetOffsetTime();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }

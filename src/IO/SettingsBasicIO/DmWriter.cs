@@ -60,7 +60,7 @@ namespace DM2S.IO.SettingsBasicIO
             if (msg != "")
             {
                 // msg が空でない場合，続行不可能
-                if (dm.RetCode == DmRetCode.Success)
+                if (dm.RetCode == DmRetCode.Ok)
                 {
                     // 通信が成功している場合，「設定モード」でないので，設定内容を書き込めない．
                     msg += "設定の書き込みは「設定モード」のときのみ可能です。";
@@ -119,14 +119,14 @@ namespace DM2S.IO.SettingsBasicIO
         {
             // 機番
             SerialNum = dm.Sys.GetSerialNum();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // メール送信元アドレス
             MailAddress = dm.Smtp.GetFrom();
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
@@ -148,7 +148,7 @@ namespace DM2S.IO.SettingsBasicIO
             foreach (MailRecipient rcpt in obj.MailRecipientList)
             {
                 dm.Teiki.SetRcpt(rcpt.Index, rcpt);
-                if (dm.RetCode != DmRetCode.Success)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     return dm.RetCode.GetMsg();
                 }
@@ -156,21 +156,21 @@ namespace DM2S.IO.SettingsBasicIO
 
             // 件名
             dm.Teiki.SetSubject(obj.MailContent.Subject);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // 本文
             dm.Teiki.SetBody(obj.MailContent.Body);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // 定時送信時
             dm.Teiki.SetTeikiHour(obj.TeikiHour);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
@@ -192,7 +192,7 @@ namespace DM2S.IO.SettingsBasicIO
             foreach (MailRecipient rcpt in obj.MailRecipientList)
             {
                 dm.Tuho.SetRcpt(rcpt.Index, rcpt);
-                if (dm.RetCode != DmRetCode.Success)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     return dm.RetCode.GetMsg();
                 }
@@ -204,13 +204,13 @@ namespace DM2S.IO.SettingsBasicIO
                 MailContent mail_content = obj.MailContentList[i];
 
                 dm.Tuho.SetSubject(i, mail_content.Subject);
-                if (dm.RetCode != DmRetCode.Success)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     return dm.RetCode.GetMsg();
                 }
 
                 dm.Tuho.SetBody(i, mail_content.Body);
-                if (dm.RetCode != DmRetCode.Success)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     return dm.RetCode.GetMsg();
                 }
@@ -218,14 +218,14 @@ namespace DM2S.IO.SettingsBasicIO
 
             // CIN転送時刻
             dm.Tuho.SetCInTime(obj.CInTimeValue);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // CIN転送間隔
             dm.Tuho.SetCInSpan(obj.CInSpan);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
@@ -247,7 +247,7 @@ namespace DM2S.IO.SettingsBasicIO
             foreach (MailRecipient rcpt in obj.MailRecipientList)
             {
                 dm.Data.SetRcpt(rcpt.Index, rcpt);
-                if (dm.RetCode != DmRetCode.Success)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     return dm.RetCode.GetMsg();
                 }
@@ -255,21 +255,21 @@ namespace DM2S.IO.SettingsBasicIO
 
             // 送信間隔
             dm.Data.SetInterval(obj.Interval);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // 送信時刻
             dm.Data.SetBaseHour(obj.BaseHour);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // ログデータの送信の有無
             dm.Data.SetIsUseLog(obj.IsUseLog);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
@@ -278,7 +278,7 @@ namespace DM2S.IO.SettingsBasicIO
             foreach (MemMax mem_max in obj.MemMaxList)
             {
                 dm.Data.SetMemMax(mem_max.Index, mem_max.Value);
-                if (dm.RetCode != DmRetCode.Success)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     return dm.RetCode.GetMsg();
                 }
@@ -299,21 +299,21 @@ namespace DM2S.IO.SettingsBasicIO
 
             // 送信間隔
             dm.Remote.SetInterval(obj.Interval);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // 送信時刻
             dm.Remote.SetBaseHour(obj.BaseHour);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // デバイス名
             dm.Remote.SetDeviceName(obj.DeviceName);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
@@ -332,28 +332,28 @@ namespace DM2S.IO.SettingsBasicIO
             OnStatusInfo(this, "Other");
             
             dm.Sys.SetRetryMax(obj.RetryMax);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // 積算電池下限値
             dm.Sys.SetBattLimit(obj.BattLimitValue);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // 途絶検知ディレイ時間
             dm.Sys.SetDelayTime(obj.DelayTimeValue);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             // タイムオフセット設定
             dm.Sys.SetOffsetTime(obj.OffsetTime);
-            if (dm.RetCode != DmRetCode.Success)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }

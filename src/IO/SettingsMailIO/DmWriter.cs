@@ -19,7 +19,7 @@ namespace DM2S.IO.SettingsMailIO {
             if (msg != "") return msg;
             msg = CheckActMode();
             if(msg != "") {
-                if(dm.RetCode == DmRetCode.Success) {
+                if(dm.RetCode == DmRetCode.Ok) {
                     msg += "設定の書き込みは「設定モード」のときのみ可能です。";
                 }
             }
@@ -37,19 +37,19 @@ namespace DM2S.IO.SettingsMailIO {
         private String WriteSmtp() {
             OnStatusInfo(this, "Smtp");
             dm.Smtp.SetFrom(model.Smtp.MailAddress);
-            if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+            if (dm.RetCode != DmRetCode.Ok) return dm.RetCode.GetMsg();
             dm.Smtp.SetServerName(model.Smtp.ServerName);
-            if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+            if (dm.RetCode != DmRetCode.Ok) return dm.RetCode.GetMsg();
             dm.Smtp.SetPort(model.Smtp.Port);
-            if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+            if (dm.RetCode != DmRetCode.Ok) return dm.RetCode.GetMsg();
             dm.Smtp.SetIsUseAuth(model.Smtp.IsUseAuth);
-            if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+            if (dm.RetCode != DmRetCode.Ok) return dm.RetCode.GetMsg();
             dm.Smtp.SetUser(model.Smtp.User);
-            if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+            if (dm.RetCode != DmRetCode.Ok) return dm.RetCode.GetMsg();
             dm.Smtp.SetPass(model.Smtp.Pass);
-            if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+            if (dm.RetCode != DmRetCode.Ok) return dm.RetCode.GetMsg();
             dm.Smtp.SetIsUsePopUser(model.Smtp.IsUsePopUser);
-            if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+            if (dm.RetCode != DmRetCode.Ok) return dm.RetCode.GetMsg();
             return "";
         }
 
@@ -57,13 +57,13 @@ namespace DM2S.IO.SettingsMailIO {
         private String WritePop() {
             OnStatusInfo(this, "Pop");
             dm.Pop.SetServerName(model.Pop.ServerName);
-            if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+            if (dm.RetCode != DmRetCode.Ok) return dm.RetCode.GetMsg();
             dm.Pop.SetPort(model.Pop.Port);
-            if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+            if (dm.RetCode != DmRetCode.Ok) return dm.RetCode.GetMsg();
             dm.Pop.SetUser(model.Pop.User);
-            if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+            if (dm.RetCode != DmRetCode.Ok) return dm.RetCode.GetMsg();
             dm.Pop.SetPass(model.Pop.Pass);
-            if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+            if (dm.RetCode != DmRetCode.Ok) return dm.RetCode.GetMsg();
             return "";
         }
     }

@@ -42,7 +42,7 @@ namespace DM2S.IO.SettingsMemPosIO
             message = CheckActMode();
             if (message != "")
             {
-                if (dm.RetCode == DmRetCode.ResOk)
+                if (dm.RetCode == DmRetCode.Ok)
                 {
                     message += "データ取得位置の編集は「設定モード」のときのみ可能です。";
                 }
@@ -69,7 +69,7 @@ namespace DM2S.IO.SettingsMemPosIO
             {
                 OnStatusInfo(this, "ch" + i);
                 var chState = dm.Sys.GetCh(i);
-                if (dm.RetCode != DmRetCode.ResOk)
+                if (dm.RetCode != DmRetCode.Ok)
                 {
                     // Any failed query returns at once, so channels before it are already replaced
                     // and later ones keep their previous entries.
@@ -79,13 +79,13 @@ namespace DM2S.IO.SettingsMemPosIO
                 if (chState.ChType == ChType.Rs485)
                 {
                     int posA = dm.Data.GetMemPos(i, "A");
-                    if (dm.RetCode != DmRetCode.ResOk)
+                    if (dm.RetCode != DmRetCode.Ok)
                     {
                         return dm.RetCode.GetMsg();
                     }
 
                     int posB = dm.Data.GetMemPos(i, "B");
-                    if (dm.RetCode != DmRetCode.ResOk)
+                    if (dm.RetCode != DmRetCode.Ok)
                     {
                         return dm.RetCode.GetMsg();
                     }

@@ -20,7 +20,7 @@ namespace DM2S.IO.SettingsMemPosIO {
             if (msg != "") return msg;
             msg = CheckActMode();
             if(msg != "") {
-                if(dm.RetCode == DmRetCode.Success) {
+                if(dm.RetCode == DmRetCode.Ok) {
                     msg += "データ取得位置の編集は「設定モード」のときのみ可能です。";
                 }
             }
@@ -38,9 +38,9 @@ namespace DM2S.IO.SettingsMemPosIO {
                 OnStatusInfo(this, "ch" + ch);
                 if(devCh.ChType == ChType.Rs485) {
                     dm.Data.SetMemPos(ch, "A", devCh.MemPosA);
-                    if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+                    if (dm.RetCode != DmRetCode.Ok) return dm.RetCode.GetMsg();
                     dm.Data.SetMemPos(ch, "B", devCh.MemPosB);
-                    if (dm.RetCode != DmRetCode.Success) return dm.RetCode.GetMsg();
+                    if (dm.RetCode != DmRetCode.Ok) return dm.RetCode.GetMsg();
                 }
                 ch++;
                 Thread.Sleep(500);

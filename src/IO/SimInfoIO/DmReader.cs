@@ -77,7 +77,7 @@ namespace DM2S.IO.SimInfoIO
             message = CheckActMode();
             if (message != "")
             {
-                if (dm.RetCode == DmRetCode.ResOk)
+                if (dm.RetCode == DmRetCode.Ok)
                 {
                     message += "SIMカード情報の取得は「設定モード」のときのみ可能です。";
                 }
@@ -106,14 +106,14 @@ namespace DM2S.IO.SimInfoIO
         {
             //製造番号を取得
             serialNum = dm.Sys.GetSerialNum();
-            if (dm.RetCode != DmRetCode.ResOk)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
             }
 
             string[] sim;
             sim = dm.Um.GetCNum();
-            if (dm.RetCode != DmRetCode.ResOk)
+            if (dm.RetCode != DmRetCode.Ok)
             {
                 // ResNg comes with an NgCode; codes 1 to 4 get specific communication-module
                 // messages, and any other code falls back to the generic text.
