@@ -137,4 +137,18 @@ namespace DM2S
             return !(value is bool) || !((bool)value);
         }
     }
+
+    // ConverterParameter に指定したディクショナリ（SslTypeDictionary 等）から値に対応する要素を返す
+    public class DictionaryValueConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return (parameter is System.Collections.IDictionary dic && value != null && dic.Contains(value)) ? dic[value] : DependencyProperty.UnsetValue;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
 }

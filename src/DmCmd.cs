@@ -1093,7 +1093,7 @@ namespace DM2S
                     if (dm.RetCode != DmRetCode.Ok)
                         return null;
 
-                    string[] vList = vStr.Split(',');
+                    string[] vList = vStr.Split(new[] { ',' }, 3);
                     if (vList.Length < 3)
                     {
                         dm.RetCode = DmRetCode.ParseErr;
@@ -1237,7 +1237,7 @@ namespace DM2S
                     if (dm.RetCode != DmRetCode.Ok)
                         return null;
 
-                    string[] vList = vStr.Split(',');
+                    string[] vList = vStr.Split(new[] { ',' }, 3);
                     if (vList.Length < 3)
                     {
                         dm.RetCode = DmRetCode.ParseErr;
@@ -1459,7 +1459,7 @@ namespace DM2S
                     if (dm.RetCode != DmRetCode.Ok)
                         return null;
 
-                    string[] vList = vStr.Split(',');
+                    string[] vList = vStr.Split(new[] { ',' }, 4);
                     if (vList.Length < 4)
                     {
                         dm.RetCode = DmRetCode.ParseErr;
@@ -1690,7 +1690,7 @@ namespace DM2S
                 if (dm.RetCode != DmRetCode.Ok)
                     return null;
 
-                string[] vs = retStr.Split(',');
+                string[] vs = retStr.Substring(1).Split(',');
                 string[] rets = new string[3];
                 for (int i = 0; i < rets.Length; i++)
                 {

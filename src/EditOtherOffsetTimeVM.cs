@@ -24,7 +24,7 @@ namespace DM2S
                 OnPropertyChanged( nameof( this.OffsetTimeText ) );
 
                 int tempValue;
-                string propertyName = nameof( this.OffsetTime );
+                string propertyName = nameof( this.OffsetTimeText );
                 if ( value == "" )
                 {
                     SetError( propertyName, "値が入力されていません" );

@@ -53,7 +53,7 @@ namespace DM2S
                 }
 
                 ClearError(key);
-                CInTime = Math.Floor(v / CInTimeUnit) * CInTimeUnit;
+                CInTime = Math.Round(v / CInTimeUnit, 0, MidpointRounding.AwayFromZero) * CInTimeUnit;
             }
         }
 

@@ -53,15 +53,15 @@ namespace DM2S
             return EnumUtil.IsDefined<LogEvent>(value);
         }
 
-        private static readonly System.Windows.Media.SolidColorBrush brushSystem = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Lavender);
-        private static readonly System.Windows.Media.SolidColorBrush brushActOn = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.LemonChiffon);
-        private static readonly System.Windows.Media.SolidColorBrush brushActOff = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.LemonChiffon);
-        private static readonly System.Windows.Media.SolidColorBrush brushTeiki = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.PaleGreen);
-        private static readonly System.Windows.Media.SolidColorBrush brushTuho = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.MistyRose);
-        private static readonly System.Windows.Media.SolidColorBrush brushData = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.LightCyan);
-        private static readonly System.Windows.Media.SolidColorBrush brushRemote = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Moccasin);
-        private static readonly System.Windows.Media.SolidColorBrush brushTm = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Beige);
-        private static readonly System.Windows.Media.SolidColorBrush brushUnknown = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Transparent);
+        private static System.Windows.Media.SolidColorBrush brushSystem => new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Lavender);
+        private static System.Windows.Media.SolidColorBrush brushActOn => new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.LemonChiffon);
+        private static System.Windows.Media.SolidColorBrush brushActOff => new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.LemonChiffon);
+        private static System.Windows.Media.SolidColorBrush brushTeiki => new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.PaleGreen);
+        private static System.Windows.Media.SolidColorBrush brushTuho => new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.MistyRose);
+        private static System.Windows.Media.SolidColorBrush brushData => new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.LightCyan);
+        private static System.Windows.Media.SolidColorBrush brushRemote => new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Moccasin);
+        private static System.Windows.Media.SolidColorBrush brushTm => new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Beige);
+        private static System.Windows.Media.SolidColorBrush brushUnknown => new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Transparent);
     }
 
     public class LogEventTextDictionary : Dictionary<LogEvent, string>

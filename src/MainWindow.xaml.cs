@@ -15,6 +15,7 @@ namespace DM2S
         public MainWindow()
         {
             InitializeComponent();
+            FontSize = Sys.FontSize;
             // Init is called with this window and PageArea before any navigation.
             Sys.Init(this, PageArea);
             Sys.PageManager.Navigate(Sys.PageBuf.HomePage);

@@ -28,6 +28,7 @@ namespace DM2S {
 		/// </summary>
 		public void Init() {
 			FromAddress = "";
+			ReplyAddress = "";
 			ServerName = "";
 			SslType = SslType.None;
 			Port = 587;

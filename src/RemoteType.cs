@@ -53,12 +53,12 @@ namespace DM2S {
 		/// <summary>
 		/// 色
 		/// </summary>
-		private static readonly SolidColorBrush brushSet = new SolidColorBrush(Colors.MistyRose);
-		private static readonly SolidColorBrush brushGet = new SolidColorBrush(Colors.LightCyan);
-		private static readonly SolidColorBrush brushLog = new SolidColorBrush(Colors.Moccasin);
-		private static readonly SolidColorBrush brushInt = new SolidColorBrush(Colors.LemonChiffon);
-		private static readonly SolidColorBrush brushPos = new SolidColorBrush(Colors.Lavender);
-		private static readonly SolidColorBrush brushUnknown = new SolidColorBrush(Colors.Transparent);
+		private static SolidColorBrush brushSet => new SolidColorBrush(Colors.MistyRose);
+		private static SolidColorBrush brushGet => new SolidColorBrush(Colors.LightCyan);
+		private static SolidColorBrush brushLog => new SolidColorBrush(Colors.Moccasin);
+		private static SolidColorBrush brushInt => new SolidColorBrush(Colors.LemonChiffon);
+		private static SolidColorBrush brushPos => new SolidColorBrush(Colors.Lavender);
+		private static SolidColorBrush brushUnknown => new SolidColorBrush(Colors.Transparent);
 
 		/// <summary>
 		/// 色

@@ -103,7 +103,7 @@ namespace DM2S
                                               ProductName );
 
                 // 存在しないなら作成する (非同期の可能性がある)
-                lock ( typeof ( System.Windows.Application ) ) {
+                lock ( typeof ( SettingPath ) ) {
                     if ( !Directory.Exists ( path ) ) {
                         Directory.CreateDirectory ( path );
                     }

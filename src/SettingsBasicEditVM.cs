@@ -266,7 +266,7 @@ namespace DM2S
                 case "Data":
                     StatusText = "「データ送信」設定を読み込んでいます・・・";
                     break;
-                case "Remote:":
+                case "Remote":
                     StatusText = "「遠隔制御」設定を読み込んでいます・・・";
                     break;
                 case "Other":
@@ -412,7 +412,7 @@ namespace DM2S
                 case "Data":
                     StatusText = "「データ送信」設定を書き込んでいます・・・";
                     break;
-                case "Remote:":
+                case "Remote":
                     StatusText = "「遠隔制御」設定を書き込んでいます・・・";
                     break;
                 case "Other":

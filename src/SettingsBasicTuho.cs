@@ -77,7 +77,7 @@ namespace DM2S
         {
             get
             {
-                return (int)( CInTime / CInTimeUnit );
+                return (int)Math.Round ( ( CInTime / CInTimeUnit ), 0, MidpointRounding.AwayFromZero );
             }
             set
             {

@@ -22,7 +22,7 @@ namespace DM2S
         #region メンバ                                                 //-------
 
         /// <summary>
-        /// This is set only by a successful ReadFromDM2 and is never cleared here.
+        /// This is set by a successful ReadFromDM2 and cleared when a read starts.
         /// </summary>
         private bool isReaded = false;
         private string statusText;
@@ -215,6 +215,7 @@ namespace DM2S
         public async void ReadFromDM2()
         {
             //読み取り開始
+            this.IsReaded = false;
             this.IsRunning = true;
             this.StatusText = "DM-2へアクセスしています・・・";
 

@@ -46,7 +46,8 @@ namespace DM2S
         /// <summary>
         /// メインページに関する管理用クラス
         /// </summary>
-        public static MainWindow MainWindow { get; private set; }
+        public static MainWindow MainWindow { get { return mainWindow as MainWindow; } private set { mainWindow = value; } }
+        private static object mainWindow;
 
         /// <summary>
         /// デバッグモード時に真
@@ -76,7 +77,8 @@ namespace DM2S
         /// <summary>
         /// ページ遷移バッファー
         /// </summary>
-        public static PageBuf PageBuf { get; } = new PageBuf();
+        public static PageBuf PageBuf => pageBuf ?? (pageBuf = new PageBuf());
+        private static PageBuf pageBuf;
 
         /// <summary>
         /// 基本設定を操作するクラス

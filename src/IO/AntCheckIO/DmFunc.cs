@@ -63,7 +63,7 @@ namespace DM2S.IO.AntCheckIO
                 // device is in operating mode; a failed query keeps just its error text.
                 if (dm.RetCode == DmRetCode.Ok)
                 {
-                    message += "SIMカード情報の取得は「設定モード」のときのみ可能です。";
+                    message += "アンテナチェックは「設定モード」のときのみ可能です。";
                 }
             }
             else

@@ -92,6 +92,8 @@ namespace DM2S.IO.DeviceChListIO
 
             buf.Append("接続端末：");
 
+            // Tm.Logout は TmRetCode を Ok に戻すので、ログアウト前の結果を保持して判定する
+            TmRetCode tmRetCode = TmRetCode.Ok;
             Action proc = () =>
             {
                 bool loggined = false;
@@ -128,6 +130,7 @@ namespace DM2S.IO.DeviceChListIO
                         }
                     }
                 }
+                tmRetCode = dm.Tm.TmRetCode;
                 if (loggined)
                     dm.Tm.Logout();
             };
@@ -135,9 +138,9 @@ namespace DM2S.IO.DeviceChListIO
             if (dm.RetCode != DmRetCode.Ok)
                 return dm.RetCode.GetMsg();
 
-            if (dm.Tm.TmRetCode != TmRetCode.Ok)
+            if (tmRetCode != TmRetCode.Ok)
             {
-                switch (dm.Tm.TmRetCode)
+                switch (tmRetCode)
                 {
                     case TmRetCode.Error:
                         buf.Append("通信エラー");

@@ -299,8 +299,8 @@ namespace DM2S.IO.SettingsBasicIO
 
             // 積算電池下限値
             value = util.GetText(parent, "BattLimit");
-            int value_battlimit;
-            if (value != null && int.TryParse(value, out value_battlimit))
+            double value_battlimit;
+            if (value != null && double.TryParse(value, out value_battlimit))
             {
                 obj.BattLimit = value_battlimit;
             }
