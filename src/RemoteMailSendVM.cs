@@ -1,10 +1,12 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using System.Windows.Threading;
 using MailKit.Net.Smtp;
 using MailKit.Security;
 using MimeKit;
@@ -52,6 +54,9 @@ namespace DM2S
         private string detailText = "";
         private string commandText = "";
         private string statusText;
+
+        // ページと一緒にUIスレッドで作られたときのディスパッチャー（テストなど画面がないときは null）
+        private readonly Dispatcher dispatcher = Dispatcher.FromThread(Thread.CurrentThread);
 
         /// <summary>
         /// コンストラクタ
@@ -281,9 +286,8 @@ namespace DM2S
         /// <summary>
         /// 履歴に追加する（画面があればUIスレッドで）
         /// </summary>
-        private static void AddHistory(RemoteItem item)
+        private void AddHistory(RemoteItem item)
         {
-            var dispatcher = Application.Current?.Dispatcher;
             if (dispatcher != null)
             {
                 dispatcher.BeginInvoke(new Action(() => Sys.RemoteItemList.AddToTop(item)));

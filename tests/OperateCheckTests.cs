@@ -5,8 +5,8 @@ using Xunit;
 namespace DM2S.Tests
 {
     /// <summary>
-    /// J6-J8, J10 動作確認: status, channels, antenna and SIM read from the DM-2, and the cache
-    /// files App keeps between runs.
+    /// J6-J8, J10 動作確認: status, channels, antenna and SIM read from the DM-2 (the cache file
+    /// round trips are in CoreTests).
     /// </summary>
     public class OperateCheckTests
     {
@@ -133,43 +133,6 @@ namespace DM2S.Tests
                 Assert.Equal("DM-2の動作モードが「稼働モード」に設定されています。アンテナチェックは「設定モード」のときのみ可能です。",
                     new IO.AntCheckIO.DmFunc().StartAntCheck());
             }
-        }
-
-        [Fact]
-        public void CacheFilesRoundTrip()
-        {
-            string statusFile = TestPaths.TempFile(".xml"), chFile = TestPaths.TempFile(".xml"), simFile = TestPaths.TempFile(".xml");
-            var when = new DateTime(2024, 3, 5, 6, 7, 0);
-
-            var status = new DeviceStatus { LastUpdate = when, SerialNum = "654321", Version = "DM-2 Ver2.05",
-                Calendar = new DateTime(2024, 3, 5, 6, 7, 8), BattValue = 12.3, IsActMode = true };
-            Assert.Equal("", new IO.DeviceStatusIO.FileWriter(status, statusFile).Write());
-            var status2 = new DeviceStatus();
-            Assert.Equal("", new IO.DeviceStatusIO.FileReader(status2, statusFile).Read());
-            Assert.Equal(new object[] { when, "654321", "DM-2 Ver2.05", new DateTime(2024, 3, 5, 6, 7, 8), 12.3, true },
-                new object[] { status2.LastUpdate, status2.SerialNum, status2.Version, status2.Calendar, status2.BattValue, status2.IsActMode });
-
-            var chs = new DeviceChList { LastUpdate = when, SerialNum = "654321" };
-            // XML reads line breaks back as "\n".
-            chs.Replace(new DeviceCh(0, ChType.Rs485, "接続端末：データロガー\nS/N = 123456\n"));
-            chs.Replace(new DeviceCh(2, ChType.CInB, "接点状態：「断」\n"));
-            Assert.Equal("", new IO.DeviceChListIO.FileWriter(chs, chFile).Write());
-            var chs2 = new DeviceChList();
-            Assert.Equal("", new IO.DeviceChListIO.FileReader(chs2, chFile).Read());
-            Assert.Equal(when, chs2.LastUpdate);
-            Assert.Equal("654321", chs2.SerialNum);
-            for (int i = 0; i < 4; i++)
-            {
-                Assert.Equal(chs[i].ChType, chs2[i].ChType);
-                Assert.Equal(chs[i].Detail, chs2[i].Detail);
-            }
-
-            var sim = new SimInfo { LastUpdate = when, SerialNum = "654321", MSISDN = "09012345678", IMSI = "440101234567890", ICCID = "8981100000000000000" };
-            Assert.Equal("", new IO.SimInfoIO.FileWriter(sim, simFile).Write());
-            var sim2 = new SimInfo();
-            Assert.Equal("", new IO.SimInfoIO.FileReader(sim2, simFile).Read());
-            Assert.Equal(new object[] { when, "654321", "09012345678", "440101234567890", "8981100000000000000" },
-                new object[] { sim2.LastUpdate, sim2.SerialNum, sim2.MSISDN, sim2.IMSI, sim2.ICCID });
         }
     }
 }

@@ -67,7 +67,7 @@ namespace DM2S.Tests
             AssertItem(list, SettingType.Teiki, "メール宛先(4)", "c@example.com", "Teiki.SetRcpt=3,2,c@example.com,事務所");
             AssertItem(list, SettingType.Teiki, "メール本文", "1行目2行目", "Teiki.SetBody=1行目%~2行目");
             AssertItem(list, SettingType.Teiki, "定期通知実行時刻", "7時", "Teiki.SetHour=7");
-            AssertItem(list, SettingType.Tuho, "メール宛先(1-1)", "t@example.com", "Tuho.SetRcpt=0,1,0005,t@example.com,当直");
+            AssertItem(list, SettingType.Tuho, "メール宛先(1-1)", "t@example.com", "Tuho.SetRcpt=0,1,0x0005,t@example.com,当直");
             AssertItem(list, SettingType.Tuho, "メール件名 CH2", "警報 CH2", "Tuho.SetSubj=1,警報 CH2");
             AssertItem(list, SettingType.Tuho, "接点入力判定時間", "0.6秒", "Tuho.SetCInTime=3");
             AssertItem(list, SettingType.Data, "送信インターバル", "30分", "Data.SetInterval=30");

@@ -179,7 +179,7 @@ namespace DM2S.IO.SettingItemListIO
 
 			title = string.Format("メール宛先({0}-{1})", src.Group, src.Number);
 			summary = src.MailAddress;
-			command = string.Format("Tuho.SetRcpt={0},{1},{2,0:X4},{3},{4}", src.Index, (int)src.AddressType, bitCode, src.MailAddress, src.Note);
+			command = string.Format("Tuho.SetRcpt={0},{1},0x{2,0:X4},{3},{4}", src.Index, (int)src.AddressType, bitCode, src.MailAddress, src.Note);
 
 			sb.AppendLine(FormatTitle(SettingType.Tuho, title));
 			sb.AppendLine("宛　先　：" + src.AddressType.GetText() + ", " + src.MailAddress);
