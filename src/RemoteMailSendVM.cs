@@ -224,10 +224,6 @@ namespace DM2S
         public string SendMail()
         {
             RemoteDevice[] devices = DeviceList.Where(item => item.IsChecked).Select(item => item.Device).ToArray();
-            if (devices.Length == 0)
-            {
-                return "送信先の端末が選択されていません。";
-            }
             if (devices.Any(device => device.MailAddress == ""))
             {
                 return "メールアドレスが登録されていない端末は選択できません。";

@@ -13,4 +13,4 @@ export XDG_CONFIG_HOME="$appdata/config"
 export MONO_IOMAP=all
 mkdir -p "$XDG_CONFIG_HOME"
 # The lock keeps parallel builds from writing src/obj at once.
-flock /tmp/dm2s-build.lock dotnet test tests/DM2S.Tests.csproj "$@"
+dotnet test tests/DM2S.Tests.csproj "$@"
