@@ -12,5 +12,4 @@ trap 'rm -rf "$appdata"' EXIT
 export XDG_CONFIG_HOME="$appdata/config"
 export MONO_IOMAP=all
 mkdir -p "$XDG_CONFIG_HOME"
-# The lock keeps parallel builds from writing src/obj at once.
 dotnet test tests/DM2S.Tests.csproj "$@"

@@ -120,8 +120,9 @@ namespace DM2S.Tests
             m.Smtp.MailAddress = "dm2@example.com";
             m.Smtp.ServerName = "smtp.example.com";
             m.Smtp.Port = 587;
-            m.Smtp.IsUseAuth = true;
-            m.Smtp.IsUsePopUser = true;
+            // Off, since the reader starts from on: off shows the flags are really stored.
+            m.Smtp.IsUseAuth = false;
+            m.Smtp.IsUsePopUser = false;
             m.Smtp.User = "user";
             m.Smtp.Pass = "p&<ss>";
             m.Pop.ServerName = "pop.example.com";
@@ -135,8 +136,8 @@ namespace DM2S.Tests
             Assert.Equal("dm2@example.com", b.Smtp.MailAddress);
             Assert.Equal("smtp.example.com", b.Smtp.ServerName);
             Assert.Equal(587, b.Smtp.Port);
-            Assert.True(b.Smtp.IsUseAuth);
-            Assert.True(b.Smtp.IsUsePopUser);
+            Assert.False(b.Smtp.IsUseAuth);
+            Assert.False(b.Smtp.IsUsePopUser);
             Assert.Equal("user", b.Smtp.User);
             Assert.Equal("p&<ss>", b.Smtp.Pass);
             Assert.Equal("pop.example.com", b.Pop.ServerName);

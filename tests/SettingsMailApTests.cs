@@ -65,29 +65,6 @@ namespace DM2S.Tests
         }
 
         [Fact]
-        public void MailFileKeepsAuthFlagsOff()
-        {
-            // CoreTests' round trip keeps both flags on, which is also what the reader's Clear()
-            // sets; off shows they are really stored.
-            var m = new SettingsMail();
-            m.Smtp.IsUseAuth = false;
-            m.Smtp.IsUsePopUser = false;
-            string file = TestPaths.TempFile(".xml");
-            try
-            {
-                Assert.Equal("", new IO.SettingsMailIO.FileWriter(m, file).Write());
-                var b = new SettingsMail();
-                Assert.Equal("", new IO.SettingsMailIO.FileReader(b, file).Read());
-                Assert.False(b.Smtp.IsUseAuth);
-                Assert.False(b.Smtp.IsUsePopUser);
-            }
-            finally
-            {
-                File.Delete(file);
-            }
-        }
-
-        [Fact]
         public void ApWrittenToDm2ReadsBackEqual()
         {
             var m = Sys.SettingsAp;
