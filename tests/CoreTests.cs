@@ -71,7 +71,7 @@ namespace DM2S.Tests
             m.Teiki.MailContent = new MailContent(0, "定時", "本文\r\n2行目");
             m.Teiki.TeikiHour = 7;
             var links = new ChLinkList();
-            links.Replace(new ChLink(2, true));
+            links.ImportBitCode(0x4);
             m.Tuho.MailRecipientList.Replace(new MailRecipient(4, "b@example.com", AddressType.Bcc, "", links));
             m.Tuho.MailContentList.Replace(new MailContent(3, "警報", "CH4"));
             m.Tuho.CInTime = 1.4;
@@ -119,7 +119,7 @@ namespace DM2S.Tests
             var m = new SettingsMail();
             m.Smtp.MailAddress = "dm2@example.com";
             m.Smtp.ServerName = "smtp.example.com";
-            m.Smtp.Port = 587;
+            m.Smtp.Port = 2587;
             // Off, since the reader starts from on: off shows the flags are really stored.
             m.Smtp.IsUseAuth = false;
             m.Smtp.IsUsePopUser = false;
@@ -135,7 +135,7 @@ namespace DM2S.Tests
 
             Assert.Equal("dm2@example.com", b.Smtp.MailAddress);
             Assert.Equal("smtp.example.com", b.Smtp.ServerName);
-            Assert.Equal(587, b.Smtp.Port);
+            Assert.Equal(2587, b.Smtp.Port);
             Assert.False(b.Smtp.IsUseAuth);
             Assert.False(b.Smtp.IsUsePopUser);
             Assert.Equal("user", b.Smtp.User);
