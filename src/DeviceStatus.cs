@@ -96,7 +96,7 @@ namespace DM2S
 
             set
             {
-                if ( calendar == value ) {
+                if ( calendar == value.AddTicks ( -( value.Ticks % TimeSpan.TicksPerSecond ) ) ) {
                     return;
                 }
                 calendar = new DateTime (

@@ -232,6 +232,13 @@ namespace DM2S
             {
                 dbg.AddLine("Disconnect() Error");
                 dbg.AddLine(exp.Message);
+                try
+                {
+                    port.Close();
+                }
+                catch (Exception)
+                {
+                }
             }
             dbg.Save();
 

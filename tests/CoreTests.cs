@@ -235,6 +235,11 @@ namespace DM2S.Tests
             {
                 Assert.Equal("", new FileWriter(b, again).Write());
                 Assert.Equal(first, File.ReadAllText(again));
+
+                // A file without the header is refused and the list held stays.
+                File.WriteAllText(again, "abc");
+                Assert.Equal("テキストの解析に失敗しました。", new FileReader(b, false, again).Read());
+                Assert.Equal(3, b.Count);
             }
             finally
             {
@@ -315,7 +320,9 @@ namespace DM2S.Tests
             m.Pass = "pass";
 
             var b = new RemoteMailAccount();
-            RoundTrip(f => new IO.RemoteMailAccountIO.FileWriter(m, f).Write(), f => new IO.RemoteMailAccountIO.FileReader(b, f).Read());
+            // The password is kept out of the file as plain text.
+            RoundTrip(f => new IO.RemoteMailAccountIO.FileWriter(m, f).Write() + (File.ReadAllText(f).Contains(">pass<") ? "plain" : ""),
+                f => new IO.RemoteMailAccountIO.FileReader(b, f).Read());
 
             Assert.Equal("from@example.com", b.FromAddress);
             Assert.Equal("reply@example.com", b.ReplyAddress);

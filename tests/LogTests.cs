@@ -120,8 +120,9 @@ namespace DM2S.Tests
                 new ClipbordReader(Sys.LogList, true, other).Read());
             Assert.Equal(expected.Count * 2, Sys.LogList.Count);
 
-            // Text without the header: nothing to read.
+            // Text without the header: nothing to read, and the list held stays.
             Assert.Equal("テキストの解析に失敗しました。", new ClipbordReader(Sys.LogList, false, "abc").Read());
+            Assert.Equal(expected.Count * 2, Sys.LogList.Count);
             Assert.Equal("クリップボードにテキストがありません。", new ClipbordReader(Sys.LogList, false, "").Read());
         }
     }

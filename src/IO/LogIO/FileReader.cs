@@ -53,11 +53,6 @@ namespace DM2S.IO.LogIO
 
 			StringReader sr = new StringReader(text);
 
-			if (!isAppend)
-			{
-				model.Clear();
-			}
-
 			//##########
 			/////ヘッダの読み込み
 			//##########
@@ -121,7 +116,10 @@ namespace DM2S.IO.LogIO
 					//製造番号の違うログの追加
 					return string.Format("異なる製造番号（No.{0}）" + "のログを追記しようとしています。", serialNum);
 				}
-				
+				if (!isAppend)
+				{
+					model.Clear();
+				}
 				model.LastUpdate = lastUpdate;
 				model.SerialNum = serialNum;
 				return "";

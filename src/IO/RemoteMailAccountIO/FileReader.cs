@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
 
@@ -111,7 +113,15 @@ namespace DM2S.IO.RemoteMailAccountIO
 			str = util.GetText(parent, "Pass");
 			if(str != null)
 			{
-				model.Pass = str;
+				try
+				{
+					model.Pass = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(str), null, DataProtectionScope.CurrentUser));
+				}
+				catch
+				{
+					//暗号化されていない以前のファイル
+					model.Pass = str;
+				}
 			}
 		}
 	}

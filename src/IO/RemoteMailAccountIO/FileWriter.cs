@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
 
@@ -59,7 +61,7 @@ namespace DM2S.IO.RemoteMailAccountIO
 			util.AddValue(parent, "Port", model.Port.ToString());
 			util.AddValue(parent, "IsUseAuth", model.IsUseAuth.ToString());
 			util.AddValue(parent, "User", model.User);
-			util.AddValue(parent, "Pass", model.Pass);
+			util.AddValue(parent, "Pass", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(model.Pass), null, DataProtectionScope.CurrentUser)));
 		}
 	}
 }
