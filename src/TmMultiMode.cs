@@ -13,7 +13,7 @@ namespace DM2S {
 	/// <summary>
 	/// タイプ
 	/// </summary>
-	public static class TmTypeExt {
+	public static class TmMultiModeExt {
 		/// <summary>
 		/// 説明
 		/// </summary>
