@@ -12,9 +12,6 @@ namespace DM2S
     /// </summary>
     public class DmChState
     {
-        //-->SC
-
-
         /// <summary>
         /// 第2コンストラクタ。
         /// </summary>
@@ -66,13 +63,13 @@ namespace DM2S
             if (buff.Length < 2) return false;
 
             //数値に変換
-            int t, i;
+            int type, state;
             // int.TryParse accepts surrounding spaces, so " 1, 5" gives CInA and state 5.
-            if (!int.TryParse(buff[0], out t)) return false;
-            if (!int.TryParse(buff[1], out i)) return false;
+            if (!int.TryParse(buff[0], out type)) return false;
+            if (!int.TryParse(buff[1], out state)) return false;
 
             //設定。
-            switch (t)
+            switch (type)
             {
                 case 1: this.ChType = ChType.CInA; break;
                 case 2: this.ChType = ChType.CInB; break;
@@ -81,7 +78,7 @@ namespace DM2S
             }
             // The CIN state is taken as-is with no range check. It is set only after the type code
             // has been accepted.
-            this.CInState = i;
+            this.CInState = state;
             return true;
         }
 

@@ -184,15 +184,15 @@ namespace DM2S
                 OnPropertyChanged("User");
                 OnPropertyChanged("UserByteCount");
 
-                string key = "";
-                key = TextChecker.CheckByteCount(User, UserMaxByte, Encoding.UTF8);
-                if (key != "")
+                string err = "";
+                err = TextChecker.CheckByteCount(User, UserMaxByte, Encoding.UTF8);
+                if (err != "")
                 {
-                    SetError("User", key);
+                    SetError("User", err);
                     return;
                 }
 
-                if (key == "")
+                if (err == "")
                 {
                     ClearError("User");
                 }
@@ -227,15 +227,15 @@ namespace DM2S
                 OnPropertyChanged("Pass");
                 OnPropertyChanged("PassByteCount");
 
-                string key = "";
-                key = TextChecker.CheckByteCount(Pass, PassMaxByte, Encoding.UTF8);
-                if (key != "")
+                string err = "";
+                err = TextChecker.CheckByteCount(Pass, PassMaxByte, Encoding.UTF8);
+                if (err != "")
                 {
-                    SetError("Pass", key);
+                    SetError("Pass", err);
                     return;
                 }
 
-                if (key == "")
+                if (err == "")
                 {
                     ClearError("Pass");
                 }

@@ -365,20 +365,20 @@ namespace DM2S
                 string mailAdd = writer.MailAddress;
                 string deviceName = model.Remote.DeviceName;
                 string serial = writer.SerialNum;
-                bool isIndentical = false;
+                bool isIdentical = false;
 
                 foreach (RemoteDevice dev in Sys.RemoteDeviceList)
                 {
-                    isIndentical = (dev.MailAddress == mailAdd)
+                    isIdentical = (dev.MailAddress == mailAdd)
                         && (dev.DeviceName == deviceName)
                         && (dev.SerialNum == serial);
-                    if (isIndentical)
+                    if (isIdentical)
                     {
                         break;
                     }
                 }
 
-                if (!isIndentical)
+                if (!isIdentical)
                 {
                     Sys.RemoteDeviceList.AddToLast(new RemoteDevice(mailAdd, deviceName, serial, ""));
                 }

@@ -143,11 +143,11 @@ namespace DM2S
         private async void EditMemPos(object parameter)
         {
             //ダイアログを表示
-            var 編集前 = new EditMemPosVM(this.DeviceChList);
+            var vm = new EditMemPosVM(this.DeviceChList);
             var w = new EditMemPosV()
             {
                 Owner = Application.Current.MainWindow,
-                DataContext = 編集前
+                DataContext = vm
             };
             var answer = w.ShowDialog();
             // Any result other than OK (false, or null when the dialog is closed) leaves the list
@@ -155,7 +155,7 @@ namespace DM2S
             if (answer != true) return;
 
             //変更を反映
-            foreach (var item in 編集前.DeviceChListVM)
+            foreach (var item in vm.DeviceChListVM)
             {
                 // Each edited row is rebuilt as a new DeviceCh and passed to Replace, so the
                 // dialog never edits the live list.

@@ -76,24 +76,24 @@ namespace DM2S
         public ICommand EditMailRecipientCommand { get; private set; }
         private void EditMailRecipient(object parameter)
         {
-            var model = SelectedMailRecipient;
+            var item = SelectedMailRecipient;
             // With nothing selected, the command does nothing.
-            if (model == null) { return; }
-            var editVM = new EditMailRecipientVM(model, SettingType.Teiki);
+            if (item == null) { return; }
+            var editVM = new EditMailRecipientVM(item, SettingType.Teiki);
             var editV = new EditMailRecipientV() { Owner = Application.Current.MainWindow, DataContext = editVM };
             var r = editV.ShowDialog();
             // ShowDialog returns null or false when the dialog closes without OK; both cases
             // discard the edits.
             if (r == null || r == false) { return; }
-            MailRecipient newModel;
+            MailRecipient newItem;
             // メールアドレスが入力されていなければ空削除状態にする。
-            if (editVM.MailAddress == "") { newModel = new MailRecipient(model.Index); }
+            if (editVM.MailAddress == "") { newItem = new MailRecipient(item.Index); }
             // メールアドレスが入力されていれば登録する。
-            else { newModel = new MailRecipient(model.Index, editVM.MailAddress, editVM.AddressType, editVM.Note); }
-            this.model.MailRecipientList.Replace(newModel);
+            else { newItem = new MailRecipient(item.Index, editVM.MailAddress, editVM.AddressType, editVM.Note); }
+            this.model.MailRecipientList.Replace(newItem);
             // The old instance is no longer in the list, so the selection moves to the
             // replacement.
-            SelectedMailRecipient = newModel;
+            SelectedMailRecipient = newItem;
             parent.IsModified = true;
         }
 
@@ -103,16 +103,16 @@ namespace DM2S
         public ICommand DelMailRecipientCommand { get; private set; }
         private void DelMailRecipient(object parameter)
         {
-            var m = SelectedMailRecipient;
-            if (m == null) { return; }
-            var result = new MsgBoxEx(Sys.MainWindow, $"選択された宛先\r\n\r\n\t{m.MailAddress}\r\n\r\nを削除します。よろしいですか？", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
-            result.ShowDialog();
-            if (result.Result == MessageBoxResult.No) { return; }
+            var item = SelectedMailRecipient;
+            if (item == null) { return; }
+            var msgBox = new MsgBoxEx(Sys.MainWindow, $"選択された宛先\r\n\r\n\t{item.MailAddress}\r\n\r\nを削除します。よろしいですか？", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
+            msgBox.ShowDialog();
+            if (msgBox.Result == MessageBoxResult.No) { return; }
             // Deleting replaces the entry with one that carries only its Index, instead of
             // removing it from the list.
-            MailRecipient model = new MailRecipient(m.Index);
-            this.model.MailRecipientList.Replace(model);
-            SelectedMailRecipient = model;
+            MailRecipient newItem = new MailRecipient(item.Index);
+            this.model.MailRecipientList.Replace(newItem);
+            SelectedMailRecipient = newItem;
             parent.IsModified = true;
         }
 
@@ -122,9 +122,9 @@ namespace DM2S
         public ICommand ClearMailRecipientCommand { get; private set; }
         private void ClearMailRecipient(object parameter)
         {
-            var result = new MsgBoxEx(Sys.MainWindow, $"メール宛先を全てクリアします。\r\nよろしいですか？", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
-            result.ShowDialog();
-            if (result.Result == MessageBoxResult.No) { return; }
+            var msgBox = new MsgBoxEx(Sys.MainWindow, "メール宛先を全てクリアします。\r\nよろしいですか？", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
+            msgBox.ShowDialog();
+            if (msgBox.Result == MessageBoxResult.No) { return; }
             // Unlike deletion, this leaves SelectedMailRecipient as it was.
             model.MailRecipientList.Clear();
             parent.IsModified = true;

@@ -106,8 +106,7 @@ namespace DM2S
 
         private bool ImportAutoMode(string text)
         {
-            string tmp = text.Substring(12, 1);
-            IsAutoMode = (tmp == "A");
+            IsAutoMode = (text.Substring(12, 1) == "A");
             return true;
         }
 
@@ -161,12 +160,12 @@ namespace DM2S
 
         private bool ImportBattValue(string text)
         {
-            double tmp;
-            if (!double.TryParse(text.Substring(45, 3), out tmp))
+            double battValue;
+            if (!double.TryParse(text.Substring(45, 3), out battValue))
             {
                 return false;
             }
-            BattValue = tmp / 10;
+            BattValue = battValue / 10;
             return true;
         }
 

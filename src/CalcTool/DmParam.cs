@@ -69,7 +69,7 @@ namespace DM2S.CalcTool
             var em = new EventManager(this);
 
             double bootingSecTotal = 0;     // 起動処理秒数合計
-            double opratingSecTotal = 0;    // 動作処理秒数合計
+            double operatingSecTotal = 0;    // 動作処理秒数合計
 
             while (em.IsEnabled)
             {
@@ -82,7 +82,7 @@ namespace DM2S.CalcTool
                     if (em.IsTeiki)
                     {
                         // 定周期送信はメール送信のみ
-                        opratingSecTotal += MailSendTime;
+                        operatingSecTotal += MailSendTime;
                     }
 
                     if (em.IsData)
@@ -91,23 +91,23 @@ namespace DM2S.CalcTool
                         foreach (var ch in ChList)
                         {
                             // CHの種類に関わらず全CH分を加算する
-                            opratingSecTotal += Rs485Time;
+                            operatingSecTotal += Rs485Time;
                         }
-                        opratingSecTotal += MailSendTime;
+                        operatingSecTotal += MailSendTime;
                     }
 
                     if (em.IsRemote)
                     {
                         // リモートはメール受信のみ
-                        opratingSecTotal += MailRecvTime;
+                        operatingSecTotal += MailRecvTime;
                     }
                 }
             }
 
-            double standbySecTotal = 86400 - bootingSecTotal - opratingSecTotal;
+            double standbySecTotal = 86400 - bootingSecTotal - operatingSecTotal;
 
             TotalCurrentPerDay = (StandbyCurrent * (standbySecTotal / 86400)
-                + BootingCurrent * (bootingSecTotal / 86400) + OperatingCurrent * (opratingSecTotal / 86400)) * 24;
+                + BootingCurrent * (bootingSecTotal / 86400) + OperatingCurrent * (operatingSecTotal / 86400)) * 24;
         }
 
         class EventManager
@@ -146,17 +146,17 @@ namespace DM2S.CalcTool
                 IsRemote = posFunc(Tick, (int)parent.RemoteInterval, parent.RemoteBaseHour);
 
                 // RS485接続CHが無い場合はデータ送信定周期のタイミングでもイベントには判定しない
-                bool normalCh = false;
+                bool hasRs485Ch = false;
                 foreach (var ch in parent.ChList)
                 {
                     if (ch.ChType == ChType.Rs485)
                     {
-                        normalCh = true;
+                        hasRs485Ch = true;
                         break;
                     }
                 }
 
-                if (normalCh == false)
+                if (hasRs485Ch == false)
                 {
                     IsData = false;
                 }

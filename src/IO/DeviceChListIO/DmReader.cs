@@ -96,13 +96,13 @@ namespace DM2S.IO.DeviceChListIO
             TmRetCode tmRetCode = TmRetCode.Ok;
             Action proc = () =>
             {
-                bool loggined = false;
+                bool loggedIn = false;
                 dm.Tm.Login(index);
                 if (dm.RetCode != DmRetCode.Ok)
                     return;
                 if (dm.Tm.TmRetCode == TmRetCode.Ok)
                 {
-                    loggined = true;
+                    loggedIn = true;
                     // 状態情報(TmBlock.A)
                     dm.Tm.CmdP(TmBlock.A, statusInfo);
                     if (dm.RetCode != DmRetCode.Ok)
@@ -131,7 +131,7 @@ namespace DM2S.IO.DeviceChListIO
                     }
                 }
                 tmRetCode = dm.Tm.TmRetCode;
-                if (loggined)
+                if (loggedIn)
                     dm.Tm.Logout();
             };
             proc();

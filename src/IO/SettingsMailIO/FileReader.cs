@@ -37,12 +37,12 @@ namespace DM2S.IO.SettingsMailIO {
                 sr.Close();
             }
             model.Clear();
-            XmlNode valsNode = doc.SelectSingleNode("SettingsMail");
-            if (valsNode == null) return "指定したファイルはDM-2メールアカウント設定ファイルではありません。";
-            XmlNode aveNode = util.GetNode(valsNode, "SettingsMailSmtp");
-            if (aveNode != null) ReadSmtp(aveNode, model.Smtp);
-            aveNode = util.GetNode(valsNode, "SettingsMailPop");
-            if (aveNode != null) ReadPop(aveNode, model.Pop);
+            XmlNode root = doc.SelectSingleNode("SettingsMail");
+            if (root == null) return "指定したファイルはDM-2メールアカウント設定ファイルではありません。";
+            XmlNode node = util.GetNode(root, "SettingsMailSmtp");
+            if (node != null) ReadSmtp(node, model.Smtp);
+            node = util.GetNode(root, "SettingsMailPop");
+            if (node != null) ReadPop(node, model.Pop);
             return "";
         }
 
