@@ -140,7 +140,7 @@ namespace DM2S
                 StopBits = StopBits.One,
                 Handshake = Handshake.None,
                 WriteTimeout = 2000,
-                ReadTimeout = 1000,
+                ReadTimeout = RxTimeoutDefault,
                 NewLine = "\r\n",
                 Encoding = Encoding.UTF8,
             };
@@ -276,7 +276,7 @@ namespace DM2S
         }
 
         /// <summary>
-        /// コマンドを送信しデバッグログを保存する
+        /// コマンドを実行し、失敗したときは3回まで繰り返す
         /// </summary>
         /// <param name="cmdFunc"></param>
         /// <returns></returns>
@@ -550,7 +550,7 @@ namespace DM2S
             {
                 Func<object> funcGetPDPType = () =>
                 {
-                    string cmd = String.Format("Ap.GetPDPType");
+                    string cmd = "Ap.GetPDPType";
                     string vStr = dm.GetText(cmd, dm.RxTimeoutDefault);
                     if (dm.RetCode != DmRetCode.Ok)
                         return null;
@@ -645,7 +645,7 @@ namespace DM2S
                 this.dm = dm;
             }
 
-            #region アクセスポイント
+            #region コマンド
             // Pop.GetServerName
             public string GetServerName()
             {
@@ -712,7 +712,7 @@ namespace DM2S
                 this.dm = dm;
             }
 
-            #region アクセスポイント
+            #region コマンド
             // Rmt.GetInterval
             public RemoteInterval GetInterval()
             {
@@ -786,7 +786,7 @@ namespace DM2S
                 this.dm = dm;
             }
 
-            #region アクセスポイント
+            #region コマンド
             // Log.GetCount
             public int GetCount()
             {
@@ -845,7 +845,7 @@ namespace DM2S
                 this.dm = dm;
             }
 
-            #region アクセスポイント
+            #region コマンド
             // Smtp.GetFrom
             public string GetFrom()
             {
@@ -942,7 +942,7 @@ namespace DM2S
                 this.dm = dm;
             }
 
-            #region アクセスポイント
+            #region コマンド
             // Sys.Init
             public void InitEeprom()
             {
@@ -1089,7 +1089,7 @@ namespace DM2S
                 this.dm = dm;
             }
 
-            #region アクセスポイント
+            #region コマンド
             // Data.GetRcpt
             public MailRecipient GetRcpt(int index)
             {
@@ -1233,7 +1233,7 @@ namespace DM2S
                 this.dm = dm;
             }
 
-            #region アクセスポイント
+            #region コマンド
             // Teiki.GetRcpt
             public MailRecipient GetRcpt(int index)
             {
@@ -1342,7 +1342,7 @@ namespace DM2S
                 this.dm = dm;
             }
 
-            #region アクセスポイント
+            #region コマンド
             // Tm.Login
             public void Login(int tmnum)
             {
@@ -1455,7 +1455,7 @@ namespace DM2S
                 this.dm = dm;
             }
 
-            #region アクセスポイント
+            #region コマンド
             // Tuho.GetRcpt
             public MailRecipient GetRcpt(int index)
             {

@@ -48,7 +48,7 @@ namespace DM2S
             get { return selectedMailRecipient; }
             set
             {
-                if ((object)selectedMailRecipient == (object)value)
+                if (selectedMailRecipient == value)
                 {
                     return;
                 }

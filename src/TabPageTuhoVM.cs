@@ -113,51 +113,51 @@ namespace DM2S
             }
         }
 
-        // 通報sのみ１時間で解除
+        // 警報発生確認時間
         public double CInTime => model.CInTime;
 
         // 同一イベントの連続通報禁止時間
         public int CInSpan => model.CInSpan;
 
-        /***** 新規メール宛先追加 *****/
+        /***** 選択されているメール宛先を編集 *****/
         public ICommand EditMailRecipientCommand { get; private set; }
         private void EditMailRecipient(object parameter)
         {
 
             // 現在選択されているメール宛先取得
-            MailRecipient selectedMailRecipient = SelectedMailRecipient;
+            MailRecipient item = SelectedMailRecipient;
 
             // 選択コレクションがなければ何もしない
-            if (selectedMailRecipient == null)
+            if (item == null)
                 return;
 
             // 選択されたメール宛先編集画面として表示
-            var vm1 = new EditMailRecipientVM(selectedMailRecipient, SettingType.Tuho);
-            var dlg1 = new EditMailRecipientV()
+            var vm = new EditMailRecipientVM(item, SettingType.Tuho);
+            var dlg = new EditMailRecipientV()
             {
                 Owner = Application.Current.MainWindow,
-                DataContext = vm1
+                DataContext = vm
             };
-            bool? result = dlg1.ShowDialog();
+            bool? result = dlg.ShowDialog();
 
             // キャンセルされた場合は何もしない
             if (result != true)
                 return;
 
             // 未入力扱いの場合は新規エントリー、それ以外は変更する
-            MailRecipient tmp;
-            if (vm1.MailAddress == "")
-                tmp = new MailRecipient(selectedMailRecipient.Index);
+            MailRecipient newItem;
+            if (vm.MailAddress == "")
+                newItem = new MailRecipient(item.Index);
             else
             {
-                tmp = new MailRecipient(selectedMailRecipient.Index, vm1.MailAddress, vm1.AddressType, vm1.Note);
-                for (int i = 0; i < vm1.ChLinkArray.Length; i++)
-                    tmp.ChLinkList.Replace(new ChLink(i, vm1.ChLinkArray[i]));
+                newItem = new MailRecipient(item.Index, vm.MailAddress, vm.AddressType, vm.Note);
+                for (int i = 0; i < vm.ChLinkArray.Length; i++)
+                    newItem.ChLinkList.Replace(new ChLink(i, vm.ChLinkArray[i]));
             }
-            model.MailRecipientList.Replace(tmp);
+            model.MailRecipientList.Replace(newItem);
 
             // 選択状態戻す
-            SelectedMailRecipient = tmp;
+            SelectedMailRecipient = newItem;
 
             // 変更フラグを立てる
             parent.IsModified = true;
@@ -168,28 +168,28 @@ namespace DM2S
         private void DelMailRecipient(object parameter)
         {
             // 現在選択されているメール宛先取得
-            MailRecipient selectedMailRecipient = SelectedMailRecipient;
+            MailRecipient item = SelectedMailRecipient;
 
             // 選択コレクションがなければ何もしない
-            if (selectedMailRecipient == null)
+            if (item == null)
                 return;
 
             // 確認画面
-            var dlg1 = new MsgBoxEx(Sys.MainWindow, "" +
+            var dlg = new MsgBoxEx(Sys.MainWindow, "" +
                 "選択された宛先\r\n\r\n\t" +
-                selectedMailRecipient.MailAddress +
+                item.MailAddress +
                 "\r\n\r\nを削除します。よろしいですか？",
                 MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
-            dlg1.ShowDialog();
-            if (dlg1.Result == MessageBoxResult.No)
+            dlg.ShowDialog();
+            if (dlg.Result == MessageBoxResult.No)
                 return;
 
             // 指定したメール宛先区画をクリアする
-            MailRecipient tmp = new MailRecipient(selectedMailRecipient.Index);
-            model.MailRecipientList.Replace(tmp);
+            MailRecipient newItem = new MailRecipient(item.Index);
+            model.MailRecipientList.Replace(newItem);
 
             // 選択状態戻す
-            SelectedMailRecipient = tmp;
+            SelectedMailRecipient = newItem;
 
             // 変更フラグを立てる
             parent.IsModified = true;
@@ -200,12 +200,12 @@ namespace DM2S
         private void ClearMailRecipient(object parameter)
         {
             // 確認画面
-            var dlg1 = new MsgBoxEx(Sys.MainWindow, "" +
+            var dlg = new MsgBoxEx(Sys.MainWindow, "" +
                 "メール宛先を全てクリアします。\r\n" +
                 "よろしいですか？",
                 MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
-            dlg1.ShowDialog();
-            if (dlg1.Result == MessageBoxResult.No)
+            dlg.ShowDialog();
+            if (dlg.Result == MessageBoxResult.No)
                 return;
 
             // 全メール宛先区画をクリアする
@@ -220,20 +220,20 @@ namespace DM2S
         private void EditMailContent(object parameter)
         {
             // 現在選択されているメール内容取得
-            MailContent selectedMailContent = SelectedMailContent;
+            MailContent item = SelectedMailContent;
 
             // 選択コレクションがなければ何もしない
-            if (selectedMailContent == null)
+            if (item == null)
                 return;
 
             // 選択されたメール内容編集画面として表示
-            var vm1 = new EditMailContentVM(selectedMailContent);
-            var dlg1 = new EditMailContentV()
+            var vm = new EditMailContentVM(item);
+            var dlg = new EditMailContentV()
             {
                 Owner = Application.Current.MainWindow,
-                DataContext = vm1
+                DataContext = vm
             };
-            bool? result = dlg1.ShowDialog();
+            bool? result = dlg.ShowDialog();
 
             // キャンセルされた場合は何もしない
             if (result != true)
@@ -241,9 +241,9 @@ namespace DM2S
 
             // 変更する
             model.MailContentList.Replace(new MailContent(
-                selectedMailContent.Index,
-                vm1.Subject,
-                vm1.Body
+                item.Index,
+                vm.Subject,
+                vm.Body
             ));
 
             // 変更フラグを立てる
@@ -255,21 +255,21 @@ namespace DM2S
         private void EditTuhoOther(object parameter)
         {
             // 通報設定詳細設定画面として表示
-            var vm1 = new EditTuhoOtherVM(model.CInTime, model.CInSpan);
-            var dlg1 = new EditTuhoOtherV()
+            var vm = new EditTuhoOtherVM(model.CInTime, model.CInSpan);
+            var dlg = new EditTuhoOtherV()
             {
                 Owner = Application.Current.MainWindow,
-                DataContext = vm1
+                DataContext = vm
             };
-            bool? result = dlg1.ShowDialog();
+            bool? result = dlg.ShowDialog();
 
             // キャンセルされた場合は何もしない
             if (result != true)
                 return;
 
             // 値を変更する
-            model.CInTime = vm1.CInTime;
-            model.CInSpan = vm1.CInSpan;
+            model.CInTime = vm.CInTime;
+            model.CInSpan = vm.CInSpan;
 
             // 変更フラグを立てる
             parent.IsModified = true;

@@ -163,7 +163,7 @@ namespace DM2S.CalcTool
         private double CalcForMulti() 
         {
             double interval, measureTime, standbyTime;
-            double activeA, active, standbyA, standby;
+            double activeA, standbyA;
 
             double intervalA = (int)IntervalA * 60;
             double intervalB = (int)IntervalB * 60;
@@ -207,10 +207,7 @@ namespace DM2S.CalcTool
                 standbyA = 0;
             }
 
-            active = activeA;
-            standby = standbyA;
-
-            return (active + standby) * 24;
+            return (activeA + standbyA) * 24;
         }
     }
 }

@@ -42,8 +42,7 @@ namespace DM2S.IO
         /// </summary>
         protected string Connect()
         {
-            var portName = Sys.AppSettingsOption.PortName;
-            dm.Connect(portName);
+            dm.Connect(Sys.AppSettingsOption.PortName);
             if (dm.RetCode != DmRetCode.Ok)
             {
                 return dm.RetCode.GetMsg();
@@ -66,7 +65,7 @@ namespace DM2S.IO
                 return dm.RetCode.GetMsg();
             }
             // A non-empty result comes either from a failed query or from the operating-mode
-            // message; callers tell them apart by testing whether RetCode is still ResOk.
+            // message; callers tell them apart by testing whether RetCode is still DmRetCode.Ok.
             if (actMode == true)
             {
                 return "DM-2の動作モードが「稼働モード」に設定されています。";

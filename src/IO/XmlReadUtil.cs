@@ -18,8 +18,7 @@ namespace DM2S.IO
         {
             // The name is evaluated as XPath relative to parent, so only the first match is
             // returned and null means there is none.
-            var node = parent.SelectSingleNode(name);
-            return node;
+            return parent.SelectSingleNode(name);
         }
 
         /// <summary>
@@ -29,9 +28,8 @@ namespace DM2S.IO
         {
             // Name "Ch" with index 2 becomes Ch[@index='2'], which matches the text
             // index.ToString() produces when writing.
-            var node = parent.SelectSingleNode(
+            return parent.SelectSingleNode(
                 string.Format("{0}[@index='{1}']", name, index));
-            return node;
         }
 
         /// <summary>

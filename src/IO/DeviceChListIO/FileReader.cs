@@ -6,7 +6,7 @@ using System.Xml;
 namespace DM2S.IO.DeviceChListIO
 {
     /// <summary>
-    /// DATAのリンク先データをファイルから読み込むクラス
+    /// チャンネル情報をファイルから読み込むクラス
     /// </summary>
     public class FileReader
     {
@@ -16,7 +16,7 @@ namespace DM2S.IO.DeviceChListIO
         private readonly string fileName;
 
         /// <summary>
-        /// DATAのリンク先データをファイルから読み込むクラスの新しいインスタンスを初期化します
+        /// チャンネル情報をファイルから読み込むクラスの新しいインスタンスを初期化します
         /// </summary>
         /// <param name="model">読み込みデータを格納するデータ</param>
         /// <param name="fileName">読み込むファイルパス</param>
@@ -30,7 +30,7 @@ namespace DM2S.IO.DeviceChListIO
         }
 
         /// <summary>
-        /// DATAのリンク先データをファイルから読み込みます
+        /// チャンネル情報をファイルから読み込みます
         /// </summary>
         /// <returns>処理の成功の有無</returns>
         public string Read()
@@ -97,9 +97,8 @@ namespace DM2S.IO.DeviceChListIO
             text = util.GetText(parent, "Detail");
             if (text == null)
                 return;
-            string detail = text;
 
-            model.Replace(new DeviceCh(index, chType, detail));
+            model.Replace(new DeviceCh(index, chType, text));
         }
     }
 }

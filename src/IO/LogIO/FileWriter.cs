@@ -104,7 +104,7 @@ namespace DM2S.IO.LogIO
             WriteCode(buf, log.Ch, 2);
             WriteCode(buf, log.AntLv, 2);
 
-            // TMに依存する項目
+            // ログ種別(UM/TM)に依存する項目
             int? grpIndex = null;
             int? mailIndex = null;
             int? retryIndex = null;
@@ -154,8 +154,7 @@ namespace DM2S.IO.LogIO
             }
             else
             {
-                string stars = new string('-', width);
-                buf.Append(stars);
+                buf.Append(new string('-', width));
             }
             buf.Append(",");
         }
