@@ -2,7 +2,7 @@ using System;
 
 namespace DM2S
 {
-    // 温度レコーダ種類
+    // CH接続種別
     public enum ChType
     {
         CInA = 0,   // パルス入力ch
@@ -192,9 +192,4 @@ namespace DM2S
         Cc,         // Cc
         Bcc,        // Bcc
     }
-
-
-    // 以下、Analysis
-
-
 }

@@ -1,5 +1,5 @@
 /*
- * Code-behind for an empty user control that only loads its XAML.
+ * Code-behind for the home page user control, which only loads its XAML.
  */
 using System.Windows.Controls;
 

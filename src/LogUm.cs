@@ -3,7 +3,7 @@ using System;
 namespace DM2S
 {
     /// <summary>
-    ///  ユーザー管理ログクラス
+    ///  通信モジュール（UM）ログクラス
     /// </summary>
     public class LogUm : Log
     {

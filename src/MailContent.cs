@@ -33,7 +33,7 @@ namespace DM2S
         /// <summary>件名</summary>
         public string Subject     { get; }
 
-        /// <summary>件名の最大文字数</summary>
+        /// <summary>件名の最大バイト数</summary>
         public static int SubjectMaxByte
         {
             get { return 63; }
@@ -42,7 +42,7 @@ namespace DM2S
         /// <summary>本文</summary>
         public string Body        { get; }
 
-        /// <summary>本文の最大文字数</summary>
+        /// <summary>本文の最大バイト数</summary>
         public static int BodyMaxByte
         {
             get { return 127; }

@@ -1,7 +1,7 @@
 /*
- * Reads the unit's settings on a background task, shows step and elapsed-seconds progress, and
- * reports failures in an error dialog so the user can run the read again. The running flag lives
- * in the shared Sys.IsRunning. IsEnabled is its inverse and is announced together with it.
+ * Reads the unit's SIM card information on a background task, shows step and elapsed-seconds
+ * progress, and reports failures in an error dialog so the user can run the read again. The running
+ * flag lives in the shared Sys.IsRunning. IsEnabled is its inverse and is announced together with it.
  */
 using DM2S.IO.SimInfoIO;
 using System;

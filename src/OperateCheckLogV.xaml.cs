@@ -1,5 +1,5 @@
 /*
- * Code-behind for an empty view, which only loads its XAML layout.
+ * Code-behind for the operation-log view, which only loads its XAML layout.
  */
 using System.Windows.Controls;
 

@@ -174,7 +174,7 @@ namespace DM2S
         /// </summary>
         public OperateCheckLogVM()
         {
-            // スレッドの同期（ログデータを表示するコントロール(ListBox)とのスレッドを同じにする）
+            // スレッドの同期（ログデータを表示するコントロール(ListView)とのスレッドを同じにする）
             BindingOperations.EnableCollectionSynchronization(LogList, new object());
 
             BackToPrevCommand = CreateCommand(BackToPrev);

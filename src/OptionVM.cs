@@ -43,7 +43,7 @@ namespace DM2S
         public void EditWindowOption(object parameter)
         {
             // オプションの編集
-            var srcModel = WindowOption.CreateClone();
+            var editModel = WindowOption.CreateClone();
 
             // The dialog edits a clone, so cancelling leaves WindowOption untouched. On OK only
             // FontSizeRatio is copied back and then saved, so any other field changed on the clone
@@ -51,19 +51,19 @@ namespace DM2S
             var v = new EditWindowOptionV
             {
                 Owner = Application.Current.MainWindow,
-                DataContext = new EditWindowOptionVM(srcModel)
+                DataContext = new EditWindowOptionVM(editModel)
             };
             var result = v.ShowDialog();
             if (result == false) return;
 
             // 編集結果を保存
-            WindowOption.FontSizeRatio = srcModel.FontSizeRatio;
+            WindowOption.FontSizeRatio = editModel.FontSizeRatio;
             WindowOption.Save();
         }
         #endregion
 
         /// <summary>
-        /// アプリ設定ファイル（Settings.xaml）をもとに各アプリオプションを読み込む
+        /// アプリ設定ファイル（Option.xml）をもとに各アプリオプションを読み込む
         /// </summary>
         public void LoadAppSettings()
             => WindowOption.Load();

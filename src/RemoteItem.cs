@@ -37,7 +37,7 @@ namespace DM2S {
 		public string DetailText { get; }
 
 		/// <summary>
-		/// TM2のコマンド列
+		/// DM-2のコマンド列
 		/// </summary>
 		public string CommandList { get; }
 

@@ -1,5 +1,5 @@
 /*
- * Code-behind for an empty user control; the constructor only loads its XAML markup.
+ * Code-behind for the mail settings edit user control; the constructor only loads its XAML markup.
  */
 using System.Windows.Controls;
 

@@ -29,7 +29,7 @@ namespace DM2S
         }
 
         /// <summary>
-        /// インターバル送信間隔時間（分または時間）
+        /// 受信インターバル時間（分または時間）
         /// </summary>
         public RemoteInterval Interval
         {
@@ -53,7 +53,7 @@ namespace DM2S
         }
 
         /// <summary>
-        /// 「インターバル送信」＞「編集」ボタンのコマンド
+        /// 「受信インターバル」＞「編集」ボタンのコマンド
         /// </summary>
         public ICommand EditRemoteIntervalCommand { get; private set; }
         private void EditRemoteInterval(object parameter)

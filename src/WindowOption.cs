@@ -37,9 +37,9 @@ namespace DM2S
 
         // 以下、プロパティ定義
 
-        /// <summary>フォント補正[0.1%]。 標準 = 1000</summary>
+        /// <summary>フォント補正[%]。 標準 = 100</summary>
         private int fontSizeRatio;
-        /// <summary>フォント補正[0.1%]。 標準 = 1000</summary>
+        /// <summary>フォント補正[%]。 標準 = 100</summary>
         public int FontSizeRatio
         {
             get

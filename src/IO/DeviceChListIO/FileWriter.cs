@@ -6,7 +6,7 @@ using System.Xml;
 namespace DM2S.IO.DeviceChListIO
 {
     /// <summary>
-    /// DATAのリンク先データをファイルに書き出すクラス
+    /// チャンネル情報をファイルに書き出すクラス
     /// </summary>
     public class FileWriter
     {
@@ -16,7 +16,7 @@ namespace DM2S.IO.DeviceChListIO
         private readonly string fileName;
 
         /// <summary>
-        /// DATAのリンク先データをファイルに書き出すクラスの新しいインスタンスを初期化します
+        /// チャンネル情報をファイルに書き出すクラスの新しいインスタンスを初期化します
         /// </summary>
         /// <param name="model">出力するデータ</param>
         /// <param name="fileName">出力するファイルパス</param>
@@ -29,7 +29,7 @@ namespace DM2S.IO.DeviceChListIO
         }
 
         /// <summary>
-        /// DATAのリンク先データをファイルに書き出します
+        /// チャンネル情報をファイルに書き出します
         /// </summary>
         /// <returns>処理の成功の有無</returns>
         public string Write()

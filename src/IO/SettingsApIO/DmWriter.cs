@@ -13,7 +13,7 @@ namespace DM2S.IO.SettingsApIO
         private DmCmd dm;
 
         /// <summary>
-        /// 書き込み先モデル
+        /// 書き込み元モデル
         /// </summary>
         private SettingsAp model;
 

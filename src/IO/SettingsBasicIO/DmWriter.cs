@@ -13,7 +13,7 @@ namespace DM2S.IO.SettingsBasicIO
         private readonly DmCmd dm;
 
         /// <summary>
-        /// 書き込み先
+        /// 書き込み元
         /// </summary>
         private readonly SettingsBasic model;
 

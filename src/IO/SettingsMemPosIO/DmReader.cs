@@ -102,7 +102,7 @@ namespace DM2S.IO.SettingsMemPosIO
                     model.Replace(new DeviceCh(i, ChType.CInB, 0, 0));
                 }
                 // The 500 ms pause follows every channel, including the last, and blocks the
-                // calling thread; eight channels take at least 4 s.
+                // calling thread; four channels take at least 2 s.
                 Thread.Sleep(500);
             }
             return "";

@@ -31,7 +31,7 @@ namespace DM2S.IO.SettingsMemPosIO {
             return msg;
         }
 
-        //--加速度センサのPitch, Rollのデータ取得位置-----
+        //--各CHのデータ取得位置（メモリ位置A/B）-----
         private String WriteMemPos() {
             int ch = 0;
             foreach(DeviceCh devCh in model) {
