@@ -276,7 +276,7 @@ namespace DM2S
         }
 
         /// <summary>
-        /// コマンドを実行し、失敗したときは3回まで繰り返す
+        /// コマンドを実行する。失敗したときは最大3回まで試す
         /// </summary>
         /// <param name="cmdFunc"></param>
         /// <returns></returns>
